@@ -7,7 +7,7 @@ using UnityEngine.SceneManagement;
 public class TitleManager : MonoBehaviour
 {
 	public UI_Fade fade;
-	public ActPackage_ actpackage;
+	public OsusumePack actpackage;
 	public AdEscapeBanner escape;
 	public GameObject block;
 	public TweenAlpha titles;
@@ -43,6 +43,7 @@ public class TitleManager : MonoBehaviour
 		}
 
 		escape.Init();
+		StartCoroutine(JsonCheck_.IRequestWWW());
 
 		ispackage = actpackage.EnableDisplay();
 
