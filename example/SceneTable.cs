@@ -41,7 +41,7 @@ public static class SceneTable
         switch (name)
         {
             case "Title":
-                Make<TitleManager>();
+                Make<TitleManager>(t => new Links { ["block"] = true, ["titleback"] = true });
                 Make<TitleBoku>();
                 Make<Review>();
                 break;
