@@ -228,11 +228,11 @@ public class Manager04 : GameManager
     }
 
     /// <summary>
-    /// Called from the button lock's okevent; ishighbtn is never set here, so the left frog keeps
-    /// showing the lock screen.
+    /// Called from the button lock's okevent; ishighbtn is set so the left frog toggles the pot.
     /// </summary>
     public void FrogHighInputAfter()
     {
+        ishighbtn = true;
         UpEventStop(true);
         StartCoroutine(IFrogHighAfter());
     }

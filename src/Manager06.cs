@@ -274,7 +274,7 @@ public class Manager06 : GameManager
             UpscreenClose(true);
 
             // The scene moves to location 02 before the bed upscreen opens.
-            LocationMove("02");
+            LocationMove("Screen_02");
             UpscreenShow("Up_Scr02_Bed", "upscreen");
             TextShow("ステージ06セリフ", 0);
         }
