@@ -2,6 +2,7 @@
 // Behaviour, MonoBehaviour): Unity is not rebuilt; this only lets the game's scripts run.
 using System.Collections;
 using System.Collections.Generic;
+using System.Linq;
 using System.Reflection;
 
 namespace UnityEngine
@@ -12,6 +13,12 @@ namespace UnityEngine
         public virtual string name { get { return objname; } set { objname = value; } }
 
         public static void Destroy(Object obj) { EngineHost.Destroy(obj); }
+
+        /// <summary>The components of type T on the active objects of the scene.</summary>
+        public static T[] FindObjectsOfType<T>() where T : Object
+        {
+            return EngineHost.objects.Where(o => o.activeSelf).SelectMany(o => o.components).OfType<T>().ToArray();
+        }
     }
 
     public class GameObject : Object
