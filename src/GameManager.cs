@@ -29,6 +29,10 @@ public abstract class GameManager : MonoBehaviour
     /// Row shown in the dialogue label; -1 while no text is shown.
     /// </summary>
     private int text_num = -1;
+    /// <summary>
+    /// Set when a block's last row is tapped away: the back button shows until it is pressed.
+    /// </summary>
+    private bool isback;
     private bool isstop;
 
     protected virtual IEnumerator Start()
@@ -44,6 +48,7 @@ public abstract class GameManager : MonoBehaviour
         ui.joint.Init();
 
         screen.ScreenMove("Screen_" + screen.now_screen.ToString("00"));
+        ui.tool.top.obj.SetActive(true);
         ui.tool.ChangeLocationLabel(screen.screen_name[screen.now_screen]);
         ui.tool.ChangeBtnMove(screen.now_screen, GameEngine.stage_num);
 
@@ -177,6 +182,7 @@ public abstract class GameManager : MonoBehaviour
         }
         else
         {
+            isback = true;
             TextClose();
         }
     }
@@ -192,12 +198,14 @@ public abstract class GameManager : MonoBehaviour
 
     public virtual void BackBtnAction()
     {
+        isback = false;
         TextClose();
         UpscreenBack();
     }
 
     /// <summary>
-    /// The tap button while text shows, back or close while a view is open, else the move buttons.
+    /// The tap button while text shows, back or close while a view is open or a block was tapped
+    /// through, else the move buttons.
     /// </summary>
     void ToolReset()
     {
@@ -206,7 +214,7 @@ public abstract class GameManager : MonoBehaviour
             ui.tool.ChangeBtnMode("action");
             ui.tool.ChangeBtnAction("tap");
         }
-        else if (up_screen.now_up != string.Empty)
+        else if (up_screen.now_up != string.Empty || isback)
         {
             ui.tool.ChangeBtnMode("action");
             ui.tool.ChangeBtnAction(up_type == "item" ? "close" : "back");

@@ -58,7 +58,7 @@ public class Manager02 : GameManager
 
     /// <summary>
     /// kusuricnt and clearcnt go from 0 to 1 when their event happens and from 1 to 2 when the back
-    /// button acts on it, so each step runs once. misscnt goes to 1 on a failed brew and back to 0
+    /// button acts on it, so each step runs once. misscnt counts the failed brews and goes back to 0
     /// on the back button.
     /// </summary>
     private int clearcnt;
@@ -138,7 +138,7 @@ public class Manager02 : GameManager
 
         // After a failed brew the ground ingredients are handed back. Only the pickup flags of
         // ingredients listed in leafs are cleared, so those can be collected again.
-        if (misscnt == 1)
+        if (misscnt > 0)
         {
             st02up.kusurierror.SetActive(false);
             if(leafs.Contains(1)){
@@ -522,7 +522,7 @@ public class Manager02 : GameManager
 
             //薬入った入れ物を空っぽにする
             leafcnt = 0;
-            // With isbottle false and leafcnt zero the pestle is idle again. misscnt at 1 lets the
+            // With isbottle false and leafcnt zero the pestle is idle again. misscnt above 0 lets the
             // back button return the ingredients and empty leafs.
             isbottle = false;
 

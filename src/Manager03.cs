@@ -364,6 +364,7 @@ public class Manager03 : GameManager
     }
     public void BoxInputAfter()
     {
+        isinput = true;
         UpEventStop(true);
         StartCoroutine(IBoxAfter());
     }

@@ -22,7 +22,7 @@ public class GameManagerTests
     public void A_kept_view_is_gone_back_to_and_close_all_gives_the_move_buttons_back()
     {
         Play.Load("Stage02");
-        Play.Do("wait 2");
+        Play.Do("wait 2; call TapBtnAction; call TapBtnAction");
         GameManager gm = Play.Part<GameManager>();
         gm.UpscreenShow("Up_A", "upscreen");
         gm.UpscreenShow("Up_B", "upscreen", true);
@@ -62,6 +62,7 @@ public class GameManagerTests
         Assert.True(gm.screen.blocker.activeSelf);
         Play.Do("wait 1");
         Assert.Equal(4, gm.screen.now_screen);
+        Assert.True(gm.ui.tool.top.obj.activeSelf);
         Assert.False(gm.screen.blocker.activeSelf);
         Assert.Equal("screen_name[4]", gm.ui.tool.top.location_label.text);
         Assert.Equal("ここにもカエルがいる。", gm.ui.text_label.text);

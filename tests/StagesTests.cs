@@ -45,6 +45,20 @@ public class StagesTests
         Cleared(2, "Stage03");
     }
 
+    const string Grind = "call OnUpTableSuribachi; call OnUpTableSuribou; call SuribouAnimaFinished; wait 3; ";
+
+    [Fact]
+    public void Stage02_back_after_two_failed_grinds_returns_the_ingredients_and_the_medicine_is_made()
+    {
+        Play.Load("Stage02");
+        Play.Do("wait 2; call TapBtnAction; " + Text + "call OnUpBlueFlower; call OnUpRedFlower; call OnCloverFour; call OnItemBtn item_Hydrangea_B_W; call OnUpItemTowel; "
+            + "call OnItemBtn item_Hydrangea_P_W; call OnUpItemTowel; call OnItemBtn item_4Clover_W; call OnUpItemTowel; "
+            + "call OnItemBtn item_Hydrangea_B; " + Grind + "call TapBtnAction; call OnItemBtn item_Hydrangea_P; " + Grind + Text
+            + "call OnUpBlueFlower; call OnItemBtn item_Hydrangea_B_W; call OnUpItemTowel; call OnItemBtn item_Hydrangea_B; call OnUpTableSuribachi; "
+            + "call OnItemBtn item_4Clover; " + Grind + Text);
+        Assert.Contains("item_medicine", Play.Part<GameManager>().item.item_state);
+    }
+
     [Fact]
     public void Stage03_cabinet_box_code_13831_and_the_book_away_from_screen_2_to_Stage04()
     {
@@ -52,10 +66,21 @@ public class StagesTests
         Play.Do("wait 2; " + Text + "call BackBtnAction; call OnItemHouki; " + Text
             + "call OnItemBtn item_FourKey; call OnItemBtn item_FourKey; call OnUpItemKey; call OnUpItemKey; call BackBtnAction; "
             + "call OnUpCabinDoor; call TapBtnAction; call OnUpCabinDoor; call TapBtnAction; call OnItemBtn item_Houki; call OnCabinDust; wait 1.5; "
-            + "call OnCabinBox; call InputSt03.OnBtn 1; wait 0.3; call InputSt03.OnBtn 3; wait 0.3; call InputSt03.OnBtn 8; wait 0.3; "
-            + "call InputSt03.OnBtn 3; wait 0.3; call InputSt03.OnBtn 1; wait 2; call OnItemDenki; " + "wait 0.1; " + Text + "wait 1.5; "
+            + "call OnCabinBox; " + BoxCode + "call OnItemDenki; " + "wait 0.1; " + Text + "wait 1.5; "
             + Text + "wait 7; " + Text + "wait 2; call BookAnimaEnd; " + Text + "call LocationMove Screen_00; wait 1.5; call OnUpDenki; wait 6; " + Text + "wait 5");
         Cleared(3, "Stage04");
+    }
+
+    const string BoxCode = "call InputSt03.OnBtn 1; wait 0.3; call InputSt03.OnBtn 3; wait 0.3; call InputSt03.OnBtn 8; wait 0.3; "
+        + "call InputSt03.OnBtn 3; wait 0.3; call InputSt03.OnBtn 1; wait 2; ";
+
+    [Fact]
+    public void Stage03_solved_box_toggles_instead_of_showing_the_keypad()
+    {
+        Play.Load("Stage03");
+        Play.Do("wait 2; call OnCabinBox; " + BoxCode + "call OnCabinBox");
+        Assert.NotEqual("Up_BoxInput_St03", Play.Part<GameManager>().up_screen.now_up);
+        Assert.Equal(2, System.Text.RegularExpressions.Regex.Matches(Play.Printed, "sound woodcase_openclose").Count);
     }
 
     [Fact]
@@ -96,7 +121,7 @@ public class StagesTests
     {
         Play.Load("Stage06");
         Play.Do("wait 2; " + Text + "tap St06_Knife; " + Text + "call InputAction01 0; call InputAction01 2; call InputAction01 2; wait 3.5; "
-            + "tap St06_LightStone; " + Text + Text + "call TapBtnAction; wait 1.5; " + Text + Text + Text + "wait 2.5; " + Text
+            + "tap St06_LightStone; " + Text + Text + "call TapBtnAction; wait 1.5; call BackBtnAction; " + Text + Text + "wait 2.5; " + Text
             + "call OnItemBtn item_LightStone; tap St06_UseStone; call TapBtnAction; call OnItemBtn item_Knife; tap St06_Use_Knife; wait 2.5; call TapBtnAction; "
             + "call InputAction02 0; call InputAction02 0; call InputAction02 2; wait 2.5; call RemoveStone; call OnItemBtn item_Sun_stone; tap St06_Use_Sun; wait 12; "
             + Text + "tap Up_Robot_paperObj; " + Text + "call OnItemBtn item_Sekiban; tap St06_UseFragment; wait 4; " + Text + "wait 5");
