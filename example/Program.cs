@@ -88,12 +88,17 @@ public static class Program
     {
         GameManager gm = SceneTable.parts.OfType<GameManager>().FirstOrDefault();
         if (gm == null) return;
+        Console.WriteLine("[screen " + gm.screen.now_screen + "] [view " + gm.up_screen.now_up + "] [text " + gm.ui.text_label.text
+            + "] [items " + string.Join(", ", gm.item.item_state) + "] [buttons " + string.Join(", ", Buttons(gm)) + "]");
+    }
+
+    /// <summary>The toolbar buttons a player sees: the action and move bars' own when shown, menu with the top bar.</summary>
+    public static IEnumerable<string> Buttons(GameManager gm)
+    {
         UI_Toolbar tool = gm.ui.tool;
         IEnumerable<string> buttons = new[] { tool.action.btn_tap, tool.action.btn_back, tool.action.btn_close }.Where(b => tool.action.obj.activeSelf)
             .Concat(new[] { tool.move.btn_left, tool.move.btn_right, tool.move.btn_center }.Where(b => tool.move.obj.activeSelf))
             .Where(b => b.activeSelf).Select(b => b.name.Substring("btn_".Length));
-        if (tool.top.obj.activeSelf) buttons = buttons.Append("menu");
-        Console.WriteLine("[screen " + gm.screen.now_screen + "] [view " + gm.up_screen.now_up + "] [text " + gm.ui.text_label.text
-            + "] [items " + string.Join(", ", gm.item.item_state) + "] [buttons " + string.Join(", ", buttons) + "]");
+        return tool.top.obj.activeSelf ? buttons.Append("menu") : buttons;
     }
 }
