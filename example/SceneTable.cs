@@ -41,7 +41,7 @@ public static class SceneTable
         switch (name)
         {
             case "Title":
-                Make<TitleManager>(t => new Links { ["block"] = true, ["titleback"] = true });
+                Make<TitleManager>(t => new Links { ["block"] = true, ["titleback"] = true, ["actpackage.rate"] = 10 });
                 Make<TitleBoku>();
                 Make<Review>();
                 break;

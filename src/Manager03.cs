@@ -163,6 +163,7 @@ public class Manager03 : GameManager
         }
         else if (clearcnt == 5)
         {
+            clearcnt++;
             UpscreenClose(true);
             StartCoroutine(StageClear());
         }
@@ -433,10 +434,10 @@ public class Manager03 : GameManager
     {
         yield return new WaitForSeconds(1.5f);
         st03up.pageart.PlayForward();
-        // clearcnt advances only after the page art has had time to fade in, so the following back
-        // press ends the stage.
+        // clearcnt reaches 5 only after the page art has had time to fade in, so the following back
+        // press ends the stage; a second tap on the book leaves it at 5.
         yield return new WaitForSeconds(4f);
-        clearcnt++;
+        clearcnt = 5;
         TextShow("ステージ03セリフ", 33, true);
         ui.tool.action.obj.SetActive(true);
     }

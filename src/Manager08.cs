@@ -234,6 +234,7 @@ public class Manager08 : GameManager
         }
         else if (clearcnt == 3)
         {
+            clearcnt++;
             UpscreenClose(true);
             ui.tool.move.obj.SetActive(false);
             // The fade runs from opaque white to transparent white for the scene change.

@@ -15,6 +15,7 @@ public class OsusumePack : MonoBehaviour
 
 	bool view_stat;
 	private bool autoshow;
+	[SerializeField]
 	private int rate;
 	string installed;
 	InstallCheckPlugin ic;

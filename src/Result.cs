@@ -50,8 +50,8 @@ public class Result : MonoBehaviour {
 		yield return new WaitForSeconds (2);
 		cont.GetComponent<TweenAlpha>().PlayForward();
 		yield return new WaitForSeconds (1.2f);
-		// Turned off once the continue prompt has appeared; OnHome turns it back on.
-		cont.GetComponent<Collider2D>().enabled = false;
+		// Turned on once the continue prompt has appeared, so a tap on it goes home.
+		cont.GetComponent<Collider2D>().enabled = true;
 
 	}
 

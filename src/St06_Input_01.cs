@@ -133,6 +133,7 @@ public class St06_Input_01 : MonoBehaviour
             //普通
             if (mode == Mode.Sprite)
             {
+                input_objs[i].GetComponent<SpriteController>().ChangeNum(0);
             }
             //数値による色変更
             else if (mode == Mode.Color)

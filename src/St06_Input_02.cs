@@ -121,6 +121,7 @@ public class St06_Input_02 : MonoBehaviour
             //普通
             if (mode == Mode.Sprite)
             {
+                input_objs[i].GetComponent<SpriteController>().ChangeNum(0);
             }
             //数値による色変更
             else if (mode == Mode.Color)

@@ -100,15 +100,19 @@ public class PartsTests
             Listen(dial, "clear");
             Listen(dial, "faild", true);
         }
+        System.Func<object, string> shown = dial => Play.Field<GameObject[]>(dial, "input_objs")[1].GetComponent<SpriteRenderer>().sprite.name;
+        Press(dial1.ToggleInput, 1, 101);
+        Assert.Equal("sprite[0]", shown(dial1));
         Press(dial1.ToggleInput, 0, 0, 0, 0, 100);
         Assert.Equal(new[] { 0, 0, 0 }, dial1.input_num);
         Assert.Equal(1, refused);
         Press(dial1.ToggleInput, 0, 2, 2, 100, 2, 100);
         Assert.Equal(1, fired);
 
-        Press(dial2.ToggleInput, 0, 0, 100);
+        Press(dial2.ToggleInput, 0, 0, 1, 100, 101);
         Assert.Equal(2, refused);
-        Press(dial2.ToggleInput, 101, 0, 0, 2, 100, 100);
+        Assert.Equal("sprite[0]", shown(dial2));
+        Press(dial2.ToggleInput, 0, 0, 2, 100, 100);
         Assert.Equal(2, fired);
         Assert.Equal(2, refused);
     }
@@ -128,11 +132,12 @@ public class PartsTests
     }
 
     [Fact]
-    public void OsusumePack_is_not_shown_with_its_rate_unset_and_turns_its_collider_off()
+    public void OsusumePack_is_not_shown_at_a_rate_of_1_and_turns_its_collider_off()
     {
         Play.Load("Title");
-        EngineHost.Run(0.1f);
         OsusumePack pack = Play.Part<TitleManager>().actpackage;
+        typeof(OsusumePack).GetField("rate", System.Reflection.BindingFlags.Instance | System.Reflection.BindingFlags.NonPublic).SetValue(pack, 1);
+        EngineHost.Run(0.1f);
         Assert.Contains("ActAd: dont Displayed", Play.Printed);
         Assert.False(Play.Field<UIBasicSprite>(pack, "sprite").GetComponent<Collider2D>().enabled);
     }
@@ -142,7 +147,6 @@ public class PartsTests
     {
         Play.Load("Title");
         OsusumePack pack = Play.Part<TitleManager>().actpackage;
-        typeof(OsusumePack).GetField("rate", System.Reflection.BindingFlags.Instance | System.Reflection.BindingFlags.NonPublic).SetValue(pack, 10);
         Play.Field<UIBasicSprite>(pack, "sprite").GetComponent<Collider2D>().bounds = new Bounds { min = new Vector3(-0.5f, -0.5f, 0), max = new Vector3(0.5f, 0.5f, 0) };
         Assert.True(pack.EnableDisplay());
         pack.LoadUniWebView();

@@ -34,6 +34,20 @@ public class ScenesTests
     }
 
     [Fact]
+    public void Title_after_a_first_visit_shows_the_ad_package_until_it_is_closed()
+    {
+        Play.Load("Title");
+        PlayerPrefs.SetString("初回起動", "起動");
+        Play.Do("wait 4");
+        TitleManager title = Play.Part<TitleManager>();
+        Assert.True(title.block.activeSelf && title.actpackage.ViewStat);
+        Assert.Equal(0f, title.btns.tweenFactor);
+        Play.Do("call OnActPackageClose; wait 3");
+        Assert.False(title.block.activeSelf || title.actpackage.ViewStat);
+        Assert.Contains("ad escape banner shown", Play.Printed);
+    }
+
+    [Fact]
     public void Openning_six_taps_load_Stage01()
     {
         Play.Load("Openning");
@@ -69,7 +83,9 @@ public class ScenesTests
     public void Result_home_loads_Title()
     {
         Play.Load("Result");
-        Play.Do("wait 7; call OnHome; wait 3");
+        Play.Do("wait 7");
+        Assert.True(Play.Part<Result>().cont.GetComponent<Collider2D>().enabled);
+        Play.Do("call OnHome; wait 3");
         Assert.Equal("Title", Play.Scene);
     }
 

@@ -67,7 +67,7 @@ public class StagesTests
             + "call OnItemBtn item_FourKey; call OnItemBtn item_FourKey; call OnUpItemKey; call OnUpItemKey; call BackBtnAction; "
             + "call OnUpCabinDoor; call TapBtnAction; call OnUpCabinDoor; call TapBtnAction; call OnItemBtn item_Houki; call OnCabinDust; wait 1.5; "
             + "call OnCabinBox; " + BoxCode + "call OnItemDenki; " + "wait 0.1; " + Text + "wait 1.5; "
-            + Text + "wait 7; " + Text + "wait 2; call BookAnimaEnd; " + Text + "call LocationMove Screen_00; wait 1.5; call OnUpDenki; wait 6; " + Text + "wait 5");
+            + Text + "wait 7; " + Text + "wait 2; call BookAnimaEnd; " + Text + "call LocationMove Screen_00; wait 1.5; call OnUpDenki; wait 6; call TapBtnAction; call OnUpDenki; wait 6; " + Text + "wait 5");
         Cleared(3, "Stage04");
     }
 
