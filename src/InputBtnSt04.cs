@@ -22,13 +22,7 @@ public class InputBtnSt04 : MonoBehaviour
     /// </summary>
     public InputBtnSt04()
     {
-        List<int> ans = new List<int>();
-        ans.Add(3);
-        ans.Add(0);
-        ans.Add(1);
-        ans.Add(2);
-        ans.Add(3);
-        answers = ans;
+        answers = new List<int>() { 3, 0, 1, 2, 3 };
     }
     /// <summary>
     /// Clears a partial entry. It does not reset isclear.

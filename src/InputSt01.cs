@@ -19,11 +19,7 @@ public class InputSt01 : MonoBehaviour
         pushes = new List<int>();
         // The correct code is the button indices 2, 3, 4, checked only once three presses have
         // been collected.
-        List<int> answerList = new List<int>();
-        answerList.Add(2);
-        answerList.Add(3);
-        answerList.Add(4);
-        answers = answerList;
+        answers = new List<int>() { 2, 3, 4 };
     }
 
     public void OnInit()
@@ -64,7 +60,7 @@ public class InputSt01 : MonoBehaviour
             // simply re-open input for the next press.
             if (pushes.Count == answers.Count)
             {
-                if (MyExtention.ListEqual<int>(pushes, answers))
+                if (MyExtention.ListEqual(pushes, answers))
                 {
                     // isclear is set before the event fires. Every later check then does nothing,
                     // and because colliders are only re-enabled inside the check, the buttons stay

@@ -17,14 +17,8 @@ public class InputSt02 : MonoBehaviour
     {
         pushes = new List<int>();
 
-        List<int> answerList = new List<int>();
         // The correct code is the button indices 2, 6, 4, 8, 7.
-        answerList.Add(2);
-        answerList.Add(6);
-        answerList.Add(4);
-        answerList.Add(8);
-        answerList.Add(7);
-        answers = answerList;
+        answers = new List<int>() { 2, 6, 4, 8, 7 };
     }
 
     public void Init()
@@ -63,7 +57,7 @@ public class InputSt02 : MonoBehaviour
         {
             if (pushes.Count == answers.Count)
             {
-                if (MyExtention.ListEqual<int>(pushes, answers))
+                if (MyExtention.ListEqual(pushes, answers))
                 {
                     // Once isclear is set, every check does nothing and colliders are never
                     // re-enabled, so the keypad locks after it is solved.

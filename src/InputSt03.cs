@@ -23,13 +23,7 @@ public class InputSt03 : MonoBehaviour {
     public InputSt03()
     {
         pushes = new List<int>();
-        List<int> anss = new List<int>();
-        anss.Add(1);
-        anss.Add(3);
-        anss.Add(8);
-        anss.Add(3);
-        anss.Add(1);
-        answers = anss;
+        answers = new List<int>() { 1, 3, 8, 3, 1 };
     }
 
     public void Reset()
