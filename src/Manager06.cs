@@ -611,8 +611,7 @@ public class Manager06 : GameManager
             if (st06.invoke_check != null)
                 StopCoroutine(st06.invoke_check);
 
-            st06.invoke_check = null;
-            st06.invoke_check = CheckInvoke(); ;
+            st06.invoke_check = CheckInvoke();
             StartCoroutine(st06.invoke_check);
         }
         else
@@ -669,8 +668,7 @@ public class Manager06 : GameManager
         if (st06.invoke_check_02 != null)
             StopCoroutine(st06.invoke_check_02);
 
-        st06.invoke_check_02 = null;
-        st06.invoke_check_02 = CheckInvoke02(); ;
+        st06.invoke_check_02 = CheckInvoke02();
         StartCoroutine(st06.invoke_check_02);
     }
 
