@@ -76,6 +76,6 @@ public class Ending : MonoBehaviour
 		AudioController.Play("tap");
 		AudioController.StopMusic(2f);
 		yield return StartCoroutine(fade.FadeOut(2f));
-		UnityEngine.SceneManagement.SceneManager.LoadScene("Title");
+		SceneManager.LoadScene("Title");
 	}
 }

@@ -97,6 +97,6 @@ public class Openning : MonoBehaviour
 	{
 		yield return AudioController.StopMusic(1.5f);
 		yield return StartCoroutine(fade.FadeOut(1f));
-		UnityEngine.SceneManagement.SceneManager.LoadScene("Stage01");
+		SceneManager.LoadScene("Stage01");
 	}
 }

@@ -152,8 +152,7 @@ public class OsusumePack : MonoBehaviour
 	/// </summary>
 	private string GetAccessURL()
 	{
-		string id = string.Empty;
-		id = "10233";
+		string id = "10233";
 		string url = PublicMethod.StringBuild(ServerExamination.BaseURL, "osusume/osusumepack.php", "?fid=", id,
 			"&os=", "android",
 			"&version=", "100",
